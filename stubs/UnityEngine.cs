@@ -135,7 +135,7 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float time, deltaTime;
+		public static float time;
 	}
 
 	public class WaitForSeconds {
@@ -217,7 +217,6 @@ namespace UnityEngine {
 		/// Time moves on, the coroutines whose wait is over resume, and Update runs.
 		/// </summary>
 		public static void Frame(float seconds){
-			Time.deltaTime = seconds;
 			Time.time += seconds;
 			// A small margin, so that waits made of float frames (five of 0.1 s) end on time.
 			foreach (KeyValuePair<float, IEnumerator> routine in waiting.Where(routine => routine.Key <= Time.time + 0.0001f).ToList()) {
