@@ -375,6 +375,10 @@ public class StageMenu : Menu {
 			}
 
 		}		
+		else {
+			// On_Swipe still dragged the menu and locked the buttons, so snap it back.
+			BT_Return();
+		}
 	}
 	/// <summary>
 	/// Each call starts its own 0.5 s window, and earlier ones are not cancelled, so the first one

@@ -88,6 +88,13 @@ public class StageMenuTests {
 		Program.Wait(0.5f);
 		menu.BT_Right();
 		Assert.Equal(2, menu.curToggle);
+		Program.Wait(1.1f);
+		menu.BT_Shop();
+		Program.Swipe(200);
+		Program.Wait(1.1f);
+		Assert.Equal(-1600, PagerX(menu));
+		menu.BT_Left();
+		Assert.Equal(1, menu.curToggle);
 	}
 
 	[Fact]
