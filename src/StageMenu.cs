@@ -267,7 +267,7 @@ public class StageMenu : Menu {
 			// Target x is the world position of local -WW*curToggle, e.g. -1600 for page 2 at WW
 			// 800. On_Swipe sets time to (WW - drag) / WW, clamped to at least 0.5, so long drags
 			// settle faster: a 300 px drag gives 0.625.
-			iTween.MoveTo(stageMenu, iTween.Hash("x", this.transform.TransformPoint(-WW*curToggle, 0, 0).x, "time", coef * 1*time));
+			iTween.MoveTo(stageMenu, iTween.Hash("x", this.transform.TransformPoint(-WW*curToggle, 0, 0).x, "time", coef * time));
 			CheckToggles ();
 		// Buttons unlock 0.5 s after each tween starts, after On_Swipe has locked them during a
 		// drag.
