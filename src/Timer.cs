@@ -76,8 +76,7 @@ public class TimerCoins : MonoBehaviour
 	public string CurrentTimer {
 		get{ 	
 			// Hours wrap at 24; days are not shown.
-			string secondStr = string.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
-			return secondStr;
+			return string.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
 		}
 	}
 
@@ -152,8 +151,7 @@ public class TimerVideo : MonoBehaviour
 
 	public string CurrentTimer {
 		get{ 	
-			string secondStr = string.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
-			return secondStr;
+			return string.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
 		}
 	}
 
@@ -231,8 +229,7 @@ public class TimerVideoTrick : MonoBehaviour
 
 	public string CurrentTimer {
 		get{ 	
-			string secondStr = string.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
-			return secondStr;
+			return string.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
 		}
 	}
 
