@@ -98,7 +98,7 @@ public static class Program {
 	/// A finger dragged from the middle of the screen, dx pixels across and dy down.
 	/// </summary>
 	public static void Swipe(float dx, float dy = 0){
-		EasyTouch.Drag(new Vector2(800, 400), new Vector2(800 + dx, 400 + dy));
+		EasyTouch.Drag(new Vector2(Screen.width / 2, 400), new Vector2(Screen.width / 2 + dx, 400 + dy));
 	}
 
 	static void Do(StageMenu stageMenu, string[] words){
